@@ -67,8 +67,9 @@ public class Scene {
 		Input.NextFrame(words, Value(words, "h="), words.Where(word => word.Contains(':')).Select(word => word.Split(':')).Select(parts => new Touch {
 			fingerId = int.Parse(parts[0]), phase = Enum.Parse<TouchPhase>(parts[1]), position = new Vector2(float.Parse(parts[2]), float.Parse(parts[3]))
 		}).ToArray());
+		var rpm = Value(words, "rpm=");
 		foreach (var wheel in wheels)
-			wheel.rpm = Value(words, "rpm=");
+			wheel.rpm = rpm;
 		car.SendMessage("FixedUpdate");
 		Console.WriteLine("wheels" + string.Concat(wheels.Select(wheel => $" {wheel.name} motor {wheel.motorTorque} brake {wheel.brakeTorque} steer {wheel.steerAngle:0.##}")));
 		car.SendMessage("Update");
