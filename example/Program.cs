@@ -61,7 +61,7 @@ public class Scene {
 				field.SetValue(script, value);
 	}
 
-	// A line holds the keys held, h=axis, rpm=the wheels' rpm, and each touch as id:phase:x:y.
+	// A line holds the keys held, h=axis, rpm=the wheels' rpm, each touch as id:phase:x:y, and nostep.
 	public void Frame(string line) {
 		var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
 		Input.NextFrame(words, Value(words, "h="), words.Where(word => word.Contains(':')).Select(word => word.Split(':')).Select(parts => new Touch {
@@ -70,8 +70,10 @@ public class Scene {
 		var rpm = Value(words, "rpm=");
 		foreach (var wheel in wheels)
 			wheel.rpm = rpm;
-		car.SendMessage("FixedUpdate");
-		Console.WriteLine("wheels" + string.Concat(wheels.Select(wheel => $" {wheel.name} motor {wheel.motorTorque} brake {wheel.brakeTorque} steer {wheel.steerAngle:0.##}")));
+		if (!words.Contains("nostep")) {
+			car.SendMessage("FixedUpdate");
+			Console.WriteLine("wheels" + string.Concat(wheels.Select(wheel => $" {wheel.name} motor {wheel.motorTorque} brake {wheel.brakeTorque} steer {wheel.steerAngle:0.##}")));
+		}
 		car.SendMessage("Update");
 		car.SendMessage("OnGUI");
 		Console.WriteLine("models" + string.Concat(models.Select(model => $" {model.name} {model.localEulerAngles}")));

@@ -99,6 +99,14 @@ public class TouchCarController : MonoBehaviour {
 			wheelRR.motorTorque=0;
 			wheelRL.motorTorque=0;
 
+		// A touch can end on a frame with no physics step.
+		for (int i = 0; i < Input.touchCount; i++) {
+			if (Input.GetTouch(i).phase == TouchPhase.Ended) {
+				((SpriteRenderer)RaceBtn.GetComponent(typeof(SpriteRenderer))).sprite = race1;
+				((SpriteRenderer)BreakBtn.GetComponent(typeof(SpriteRenderer))).sprite = Break1;
+			}
+		}
+
 		rigidbody.centerOfMass = centerofmass;
 
 		Ray ray = cam.ScreenPointToRay (Input.mousePosition);

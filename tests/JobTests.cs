@@ -91,6 +91,8 @@ public class JobTests {
 		var frame = Frame("0:Stationary:1700:200 1:Ended:1000:800");
 		Assert.Contains("wheelRL motor 0 brake 0", frame);
 		Assert.Contains("buttons race1", frame);
+		Frame("0:Stationary:1700:200");
+		Assert.Contains("buttons race1", Frame("nostep 0:Ended:1700:200"));
 	}
 
 	[Fact]

@@ -61,8 +61,7 @@ namespace UnityEngine {
 		}
 	}
 
-	public class Texture : Object {}
-	public class Texture2D : Texture {}
+	public class Texture2D : Object {}
 	public class Sprite : Object {}
 
 	public class SpriteRenderer : Component {
@@ -99,7 +98,7 @@ namespace UnityEngine {
 
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo) {
 			hitInfo = new RaycastHit { collider = colliders.Find(box => Math.Abs(ray.origin.x - box.center.x) <= box.size.x / 2
-				&& Math.Abs(ray.origin.y - box.center.y) <= box.size.y / 2 && box.center.z + box.size.z / 2 >= ray.origin.z) };
+				&& Math.Abs(ray.origin.y - box.center.y) <= box.size.y / 2) };
 			return hitInfo.collider != null;
 		}
 	}
@@ -126,7 +125,7 @@ namespace UnityEngine {
 		public static bool GetKeyDown(string name) => held.Contains(name) && !heldBefore.Contains(name);
 		public static bool GetKeyUp(string name) => heldBefore.Contains(name) && !held.Contains(name);
 		public static float GetAxis(string axisName) => axisName == "Horizontal" ? horizontal : 0;
-		public static bool GetMouseButtonDown(int button) => button == 0 && mouseDown;
+		public static bool GetMouseButtonDown(int button) => mouseDown;
 
 		// Pressed and released follow from the keys held the frame before; a touch that begins is also
 		// a press of mouse button 0 at its position.
@@ -228,7 +227,7 @@ namespace UnityEngine {
 	public static class GUI {
 		public static Matrix4x4 matrix;
 
-		public static void DrawTexture(Rect position, Texture image) {
+		public static void DrawTexture(Rect position, Texture2D image) {
 			Console.WriteLine($"GUI draws {image.name} in {position} turned {matrix.angle:0.##} about {matrix.pivot}");
 		}
 	}
