@@ -31,17 +31,15 @@ public class KeyboardCarController : MonoBehaviour {
 
 		
 		//rotation en y des roues (droite gauche)
-		var prevAngle = wheelFL.steerAngle-wheelFrL.localEulerAngles.z;
 		// Only y is overwritten, so the spin about x from Rotate is kept; the model's current z is
 		// subtracted from the steer angle.
 		Vector3 frontLeftAngles = wheelFrL.localEulerAngles;
-		frontLeftAngles.y = prevAngle;
+		frontLeftAngles.y = wheelFL.steerAngle-wheelFrL.localEulerAngles.z;
 		wheelFrL.localEulerAngles = frontLeftAngles;
 
 		
-		prevAngle = wheelFR.steerAngle-  wheelFrR.localEulerAngles.z;
 		Vector3 frontRightAngles = wheelFrR.localEulerAngles;
-		frontRightAngles.y = prevAngle;
+		frontRightAngles.y = wheelFR.steerAngle-wheelFrR.localEulerAngles.z;
 		wheelFrR.localEulerAngles = frontRightAngles;
 		
 

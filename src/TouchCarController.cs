@@ -81,15 +81,13 @@ public class TouchCarController : MonoBehaviour {
 		
 		
 		//rotation en y des roues (droite gauche)
-		var prevAngle = wheelFL.steerAngle-wheelFrL.localEulerAngles.z;
 		Vector3 frontLeftAngles = wheelFrL.localEulerAngles;
-		frontLeftAngles.y = prevAngle;
+		frontLeftAngles.y = wheelFL.steerAngle-wheelFrL.localEulerAngles.z;
 		wheelFrL.localEulerAngles = frontLeftAngles;
 		
 		
-		prevAngle = wheelFR.steerAngle-  wheelFrR.localEulerAngles.z;
 		Vector3 frontRightAngles = wheelFrR.localEulerAngles;
-		frontRightAngles.y = prevAngle;
+		frontRightAngles.y = wheelFR.steerAngle-wheelFrR.localEulerAngles.z;
 		wheelFrR.localEulerAngles = frontRightAngles;
 
 			// Every frame the rear wheels are braked at 70 with no torque, so the car only moves
