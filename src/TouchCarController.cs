@@ -37,13 +37,13 @@ public class TouchCarController : MonoBehaviour {
 			// Buttons are found by collider name; with rvs set, "race" drives backwards.
 			if (hitSomething && hit.collider.name == "race") {
 				if(!rvs){
-					((SpriteRenderer)RaceBtn.GetComponent(typeof(SpriteRenderer))).sprite = race2;
+					RaceBtn.GetComponent<SpriteRenderer>().sprite = race2;
 					wheelRR.motorTorque=maxTorque*1;
 					wheelRL.motorTorque=maxTorque*1;
 					wheelRL.brakeTorque=0; 
 					wheelRR.brakeTorque=0; 
 				}else{
-					((SpriteRenderer)RaceBtn.GetComponent(typeof(SpriteRenderer))).sprite = race2;
+					RaceBtn.GetComponent<SpriteRenderer>().sprite = race2;
 					wheelRR.motorTorque=maxTorque*-1;
 					wheelRL.motorTorque=maxTorque*-1;
 					wheelRL.brakeTorque=0; 
@@ -51,15 +51,15 @@ public class TouchCarController : MonoBehaviour {
 				}
 			}
 			if(hitSomething && hit.collider.name == "brake"){
-				((SpriteRenderer)BreakBtn.GetComponent(typeof(SpriteRenderer))).sprite = Break2;
+				BreakBtn.GetComponent<SpriteRenderer>().sprite = Break2;
 				wheelRL.brakeTorque=70;
 				wheelRR.brakeTorque=70;
 			}
 			// Any touch ending, not only the one on a button, releases throttle and brake and
 			// resets both sprites.
 			if (Input.GetTouch(i).phase == TouchPhase.Ended) {
-				((SpriteRenderer)RaceBtn.GetComponent(typeof(SpriteRenderer))).sprite = race1;
-				((SpriteRenderer)BreakBtn.GetComponent(typeof(SpriteRenderer))).sprite = Break1;
+				RaceBtn.GetComponent<SpriteRenderer>().sprite = race1;
+				BreakBtn.GetComponent<SpriteRenderer>().sprite = Break1;
 				wheelRR.motorTorque=0;
 				wheelRL.motorTorque=0;
 				wheelRL.brakeTorque=0; 
@@ -100,8 +100,8 @@ public class TouchCarController : MonoBehaviour {
 		// A touch can end on a frame with no physics step.
 		for (int i = 0; i < Input.touchCount; i++) {
 			if (Input.GetTouch(i).phase == TouchPhase.Ended) {
-				((SpriteRenderer)RaceBtn.GetComponent(typeof(SpriteRenderer))).sprite = race1;
-				((SpriteRenderer)BreakBtn.GetComponent(typeof(SpriteRenderer))).sprite = Break1;
+				RaceBtn.GetComponent<SpriteRenderer>().sprite = race1;
+				BreakBtn.GetComponent<SpriteRenderer>().sprite = Break1;
 			}
 		}
 
@@ -113,10 +113,10 @@ public class TouchCarController : MonoBehaviour {
 		// also raises mouse events from touches by default.
 		if (Physics.Raycast (ray, out hit) && Input.GetMouseButtonDown(0) && hit.collider.name == "gare") {
 			if(!rvs){
-				((SpriteRenderer)GareBtn.GetComponent(typeof(SpriteRenderer))).sprite = Gare2;
+				GareBtn.GetComponent<SpriteRenderer>().sprite = Gare2;
 				rvs = true;
 			}else if(rvs){
-				((SpriteRenderer)GareBtn.GetComponent(typeof(SpriteRenderer))).sprite = Gare1;
+				GareBtn.GetComponent<SpriteRenderer>().sprite = Gare1;
 				rvs = false;
 			}
 		}

@@ -25,7 +25,7 @@ namespace UnityEngine {
 			return component;
 		}
 
-		public Component GetComponent(Type type) => components.Find(type.IsInstanceOfType);
+		public T GetComponent<T>() where T : Component => (T)components.Find(component => component is T);
 
 		// Calls the method of that name, private ones too, on each component that has one.
 		public void SendMessage(string methodName) {
@@ -39,7 +39,7 @@ namespace UnityEngine {
 	}
 
 	public class MonoBehaviour : Component {
-		public Rigidbody rigidbody => (Rigidbody)gameObject.GetComponent(typeof(Rigidbody));
+		public Rigidbody rigidbody => gameObject.GetComponent<Rigidbody>();
 
 		public static void print(object message) => Debug.Log(message);
 	}
